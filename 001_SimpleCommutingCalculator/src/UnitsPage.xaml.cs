@@ -1,4 +1,3 @@
-using SimpleCommutingCalculator.Pages;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
