@@ -29,6 +29,17 @@ namespace SimpleCommutingCalculator
         }
         protected override void OnStart()
         {
+            // Reads the region saved in Settings, so the costs keep its currency after a restart.
+            using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(FilePath))
+            {
+                conn.CreateTable<Settings>();
+                var culture = conn.Table<Settings>().FirstOrDefault(x => x.Key == "Culture");
+                if (culture != null)
+                {
+                    Region = culture.Value;
+                    AppCultureinfo = new System.Globalization.CultureInfo(culture.Value);
+                }
+            }
         }
 
         protected override void OnSleep()

@@ -18,6 +18,17 @@ namespace SimpleCommutingCalculator
         {
             InitializeComponent();
 
+            using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.FilePath))
+            {
+                conn.CreateTable<Settings>();
+                // With no saved region, stores the device culture so a later Update finds a row.
+                if (App.Region == null)
+                {
+                    conn.InsertOrReplace(new Settings("Culture", CultureInfo.CurrentCulture.Name));
+                    App.AppCultureinfo = CultureInfo.CurrentCulture;
+                }
+            }
+
             // Sorting by display name makes picker indexes match list indexes, so index i below
             // selects cultures[i].
             var cultures = CultureInfo.GetCultures(CultureTypes.SpecificCultures | CultureTypes.InstalledWin32Cultures).OrderBy(x => x.DisplayName).ToList();
@@ -42,17 +53,6 @@ namespace SimpleCommutingCalculator
                     break;
                 }
             }
-
-            using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.FilePath))
-            {
-                conn.CreateTable<Settings>();
-                // With no saved region, stores the device culture so a later Update finds a row.
-                if (App.Region == null)
-                {
-                    conn.InsertOrReplace(new Settings("Culture", CultureInfo.CurrentCulture.Name));
-                    App.AppCultureinfo = CultureInfo.CurrentCulture;
-                }
-            }
         }
 
         private void RegionPicker_SelectedIndexChanged(object sender, EventArgs e)
@@ -73,8 +73,7 @@ namespace SimpleCommutingCalculator
             using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.FilePath))
             {
                 conn.CreateTable<Settings>();
-                // Update only changes an existing "Culture" row; if none exists, nothing is
-                // written.
+                // Updates the "Culture" row that the constructor stores before the first selection.
                 conn.Update(new Settings() { Key = "Culture", Value = region });
             }
         }
