@@ -62,11 +62,6 @@ namespace SimpleCommutingCalculator.Tests
             ((IMenuItemController)Current.ToolbarItems.Single(item => item.Text == text)).Activate();
         }
 
-        public void Back()
-        {
-            Current.Navigation.PopAsync();
-        }
-
         public void Calculate(string distance, string fuelConsumption, string fuelPrice, string days)
         {
             Find<Entry>("DistanceEntry").Text = distance;
