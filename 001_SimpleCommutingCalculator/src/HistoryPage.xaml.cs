@@ -24,7 +24,7 @@ namespace SimpleCommutingCalculator
 
 		private async void ClearButton_Clicked(object sender, EventArgs e)
         {
-			if (HistoryListView.ItemsSource != null)
+			if (HistoryListView.ItemsSource?.Cast<object>().Any() == true)
             {
 				bool answer = await DisplayAlert("Clear", "Would you like to clear the history?", "Yes", "No");
 				if (answer)
@@ -49,7 +49,7 @@ namespace SimpleCommutingCalculator
 				// Recreates the table that Clear drops, so the query after a clear or on first run
 				// has a table to read.
 				conn.CreateTable<Calculation>();
-				var history = conn.Table<Calculation>().OrderByDescending(x => x.Date).ToList();
+				var history = conn.Query<Calculation>("SELECT * FROM Calculation ORDER BY rowid DESC");
 				HistoryListView.ItemsSource = history;				
 			}
 		}		
@@ -94,7 +94,7 @@ namespace SimpleCommutingCalculator
 			using (SQLiteConnection conn = new SQLiteConnection(App.FilePath))
 			{
 				conn.CreateTable<Calculation>();
-				var history = conn.Table<Calculation>().OrderByDescending(x => x.Date).ToList();
+				var history = conn.Query<Calculation>("SELECT * FROM Calculation ORDER BY rowid DESC");
 
 
 				// With no rows, no file is created.
@@ -106,7 +106,7 @@ namespace SimpleCommutingCalculator
 						write.WriteLine(header);
 						foreach (var hist in history)
 						{
-							var line = string.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10}", hist.Date, hist.DailyDistance, hist.FuelConsumption, hist.FuelPrice, hist.WorkingDays, hist.MonthlyCost, hist.MonthlyKm, hist.MonthlyFuel, hist.YearlyCost, hist.YearlyKm, hist.YearlyFuel);
+							var line = string.Format("\"{0}\",\"{1}\",\"{2}\",\"{3}\",\"{4}\",\"{5}\",\"{6}\",\"{7}\",\"{8}\",\"{9}\",\"{10}\"", hist.Date, hist.DailyDistance, hist.FuelConsumption, hist.FuelPrice, hist.WorkingDays, hist.MonthlyCost, hist.MonthlyKm, hist.MonthlyFuel, hist.YearlyCost, hist.YearlyKm, hist.YearlyFuel);
 							write.WriteLine(line);
 						}
 						await DisplayAlert("Success", "History exported succesfully. The location is: " + am, "Ok");

@@ -72,13 +72,17 @@ namespace SimpleCommutingCalculator
                 layout.Children.Clear();
 
                 var units = new UnitsPage();
-                // double.Parse uses the current culture, so the decimal separator typed must match
-                // the device locale, and text that is not a number throws here before anything is
+                // double.TryParse uses the current culture, so the decimal separator typed must
+                // match the device locale; text that is not a number gets an alert, and nothing is
                 // shown or saved.
-                var d = double.Parse(DistanceEntry.Text);
-                var fuelCon = double.Parse(FuelConEntry.Text);
-                var fuelPrice = double.Parse(FuelPriceEntry.Text);
-                var days = double.Parse(WorkingDaysEntry.Text);
+                if (!double.TryParse(DistanceEntry.Text, out var d) ||
+                    !double.TryParse(FuelConEntry.Text, out var fuelCon) ||
+                    !double.TryParse(FuelPriceEntry.Text, out var fuelPrice) ||
+                    !double.TryParse(WorkingDaysEntry.Text, out var days))
+                {
+                    DisplayAlert("Alert", "Some parameter are not numbers!", "Ok");
+                    return;
+                }
 
                 // Cost per month is days times litres used per day times price. Example: 40 km, 6
                 // L/100km, 1.80 per litre, 20 days gives 20 × (0.4 × 6 × 1.80) = 86.40.

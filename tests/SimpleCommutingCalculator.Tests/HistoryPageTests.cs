@@ -82,7 +82,7 @@ namespace SimpleCommutingCalculator.Tests
                 Assert.Equal(app.DataFolder, Path.GetDirectoryName(csv));
                 var lines = File.ReadAllLines(csv);
                 Assert.Equal("Date,Daily distance,Fuel consumption,Fuel price,Working days,Monthly cost,Monthly km,Monthly fuel,Yearly cost,Yearly km,Yearly fuel", lines[0]);
-                Assert.EndsWith(",40,6,1.8,20,$86.40,800,48,$1,036.80,9600,576", lines.Single(line => line != lines[0]));
+                Assert.EndsWith("\",\"40\",\"6\",\"1.8\",\"20\",\"$86.40\",\"800\",\"48\",\"$1,036.80\",\"9600\",\"576\"", lines.Single(line => line != lines[0]));
             }
         }
 

@@ -21,14 +21,15 @@ namespace SimpleCommutingCalculator.Tests
         }
 
         [Fact]
-        public void CalculateWithAFieldMissingSaysSoAndSavesNothing()
+        public void CalculateWithAFieldMissingOrNotANumberSaysSoAndSavesNothing()
         {
             using (var app = new AppDriver())
             {
                 app.Calculate("40", "6", "1.80", "20");
                 app.Calculate("40", "6", " ", "20");
+                app.Calculate("40", "6", "1.8x", "20");
 
-                Assert.Equal(new[] { "Alert: Some parameter are missing!" }, app.Alerts);
+                Assert.Equal(new[] { "Alert: Some parameter are missing!", "Alert: Some parameter are not numbers!" }, app.Alerts);
                 Assert.Equal(1, app.SavedRows());
             }
         }
