@@ -84,11 +84,11 @@ namespace SimpleCommutingCalculator
 			string myFileName = "CommuteCosts" + DateTime.Now.Year + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day + "-" + DateTime.Now.Hour + "-" + DateTime.Now.Minute + "-" + DateTime.Now.Millisecond + ".csv";
 
 
-			string iPath = App.FilePath;
+			string folderPath = App.FilePath;
 			// Drops the last 7 characters of the database path, so the CSV lands beside the
 			// database only while those 7 characters are exactly its trailing file name.
-			iPath = iPath.Substring(0, iPath.Length - 7);
-			string am = System.IO.Path.Combine(iPath, myFileName);
+			folderPath = folderPath.Substring(0, folderPath.Length - 7);
+			string csvPath = System.IO.Path.Combine(folderPath, myFileName);
 
 
 			using (SQLiteConnection conn = new SQLiteConnection(App.FilePath))
@@ -100,7 +100,7 @@ namespace SimpleCommutingCalculator
 				// With no rows, no file is created.
 				if (history.Count >= 1)
 				{
-					using (var write = new System.IO.StreamWriter(am))
+					using (var write = new System.IO.StreamWriter(csvPath))
 					{
 						var header = string.Format("Date,Daily distance,Fuel consumption,Fuel price,Working days,Monthly cost,Monthly km,Monthly fuel,Yearly cost,Yearly km,Yearly fuel");
 						write.WriteLine(header);
@@ -109,7 +109,7 @@ namespace SimpleCommutingCalculator
 							var line = string.Format("\"{0}\",\"{1}\",\"{2}\",\"{3}\",\"{4}\",\"{5}\",\"{6}\",\"{7}\",\"{8}\",\"{9}\",\"{10}\"", hist.Date, hist.DailyDistance, hist.FuelConsumption, hist.FuelPrice, hist.WorkingDays, hist.MonthlyCost, hist.MonthlyKm, hist.MonthlyFuel, hist.YearlyCost, hist.YearlyKm, hist.YearlyFuel);
 							write.WriteLine(line);
 						}
-						await DisplayAlert("Success", "History exported succesfully. The location is: " + am, "Ok");
+						await DisplayAlert("Success", "History exported succesfully. The location is: " + csvPath, "Ok");
 					}
 				}
 				else

@@ -75,7 +75,7 @@ namespace SimpleCommutingCalculator
                 // double.TryParse uses the current culture, so the decimal separator typed must
                 // match the device locale; text that is not a number gets an alert, and nothing is
                 // shown or saved.
-                if (!double.TryParse(DistanceEntry.Text, out var d) ||
+                if (!double.TryParse(DistanceEntry.Text, out var distance) ||
                     !double.TryParse(FuelConEntry.Text, out var fuelCon) ||
                     !double.TryParse(FuelPriceEntry.Text, out var fuelPrice) ||
                     !double.TryParse(WorkingDaysEntry.Text, out var days))
@@ -86,11 +86,11 @@ namespace SimpleCommutingCalculator
 
                 // Cost per month is days times litres used per day times price. Example: 40 km, 6
                 // L/100km, 1.80 per litre, 20 days gives 20 × (0.4 × 6 × 1.80) = 86.40.
-                var monthlyCosts = days * ((d / 100) * fuelCon * fuelPrice);
-                var monthlyDistance = d * days;
+                var monthlyCosts = days * ((distance / 100) * fuelCon * fuelPrice);
+                var monthlyDistance = distance * days;
                 // Same litres as the cost formula without the price: 40 km × 20 days / 100 × 6 =
                 // 48 L a month.
-                var monthlyFuel = ((d * days) / 100) * fuelCon;
+                var monthlyFuel = ((distance * days) / 100) * fuelCon;
 
                 var costsMessage = new Label
                 {
@@ -157,7 +157,7 @@ namespace SimpleCommutingCalculator
                 // history shows the currency symbol in use at save time rather than a raw number.
                 var calculation = new Calculation {
                     Date = DateTime.Now.ToString(),
-                    DailyDistance = d,
+                    DailyDistance = distance,
                     FuelConsumption = fuelCon,
                     FuelPrice = fuelPrice,
                     WorkingDays = days,

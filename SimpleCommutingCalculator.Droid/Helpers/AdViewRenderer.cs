@@ -12,7 +12,7 @@ namespace SimpleCommutingCalculator.Droid.Helpers
     public class AdViewRenderer : ViewRenderer<Controls.AdControlView, Android.Gms.Ads.AdView>
     {
         Android.Gms.Ads.AdView adView;
-        string adUnitiD = "ca-app-pub-XXXXXXXXXXXXXXXX/NNNNNNNNNN"; // replace with your ad unit ID from AdMob.
+        string adUnitId = "ca-app-pub-XXXXXXXXXXXXXXXX/NNNNNNNNNN"; // replace with your ad unit ID from AdMob.
         Android.Gms.Ads.AdSize adSize = Android.Gms.Ads.AdSize.Banner;
 
         public AdViewRenderer(Context context) : base(context)
@@ -30,7 +30,7 @@ namespace SimpleCommutingCalculator.Droid.Helpers
             // Built on the application context rather than the renderer's context.
             this.adView = new Android.Gms.Ads.AdView(Android.App.Application.Context);
             this.adView.AdSize = adSize;
-            this.adView.AdUnitId = adUnitiD;
+            this.adView.AdUnitId = adUnitId;
             var layoutParams = new Android.Widget.LinearLayout.LayoutParams(
             Android.Widget.LinearLayout.LayoutParams.WrapContent, Android.Widget.LinearLayout.LayoutParams.WrapContent);
             this.adView.LayoutParameters = layoutParams;
