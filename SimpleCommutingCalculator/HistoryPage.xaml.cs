@@ -102,8 +102,7 @@ namespace SimpleCommutingCalculator
 				{
 					using (var write = new System.IO.StreamWriter(csvPath))
 					{
-						var header = string.Format("Date,Daily distance,Fuel consumption,Fuel price,Working days,Monthly cost,Monthly km,Monthly fuel,Yearly cost,Yearly km,Yearly fuel");
-						write.WriteLine(header);
+						write.WriteLine("Date,Daily distance,Fuel consumption,Fuel price,Working days,Monthly cost,Monthly km,Monthly fuel,Yearly cost,Yearly km,Yearly fuel");
 						foreach (var hist in history)
 						{
 							var line = string.Format("\"{0}\",\"{1}\",\"{2}\",\"{3}\",\"{4}\",\"{5}\",\"{6}\",\"{7}\",\"{8}\",\"{9}\",\"{10}\"", hist.Date, hist.DailyDistance, hist.FuelConsumption, hist.FuelPrice, hist.WorkingDays, hist.MonthlyCost, hist.MonthlyKm, hist.MonthlyFuel, hist.YearlyCost, hist.YearlyKm, hist.YearlyFuel);

@@ -94,7 +94,7 @@ namespace SimpleCommutingCalculator
 
                 var costsMessage = new Label
                 {
-                    Text = $"Your costs will be about:",
+                    Text = "Your costs will be about:",
                     HorizontalOptions = LayoutOptions.Center,
                     FontSize = 23
                 };
